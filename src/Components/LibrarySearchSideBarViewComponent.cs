@@ -71,12 +71,12 @@ namespace GALREVAN.OPACModules.LibrarySearchSideBar.Components
                     {
                         // Group keys match category codes ignoring case; only the first match
                         // counts, so duplicate keys after it are ignored.
-                        var docCount = librarySearchSideBarViewModel.PaginationGroup.GroupCounts.FirstOrDefault(x => x.GroupKey.Equals(item.Code, StringComparison.OrdinalIgnoreCase));
-                        if (docCount != null)
+                        var groupCount = librarySearchSideBarViewModel.PaginationGroup.GroupCounts.FirstOrDefault(x => x.GroupKey.Equals(item.Code, StringComparison.OrdinalIgnoreCase));
+                        if (groupCount != null)
                         {
                             // A missing DocCount becomes 0, and the cast to int truncates counts
                             // above int.MaxValue.
-                            item.NumberOfCount =(int)docCount.DocCount.GetValueOrDefault();
+                            item.NumberOfCount =(int)groupCount.DocCount.GetValueOrDefault();
                         }
                     }
                 }
